@@ -3,7 +3,6 @@ using Microsoft.Extensions.DependencyInjection;
 using GALREVAN.CategorizationNodeService.Business;
 using GALREVAN.Dictionary.Business;
 using GALREVAN.FileManagementService.Business;
-using GALREVAN.FileManagementService.Business.StorageProviders;
 
 namespace GALREVAN.CategorizationFileService.Business
 {

@@ -62,7 +62,7 @@ namespace GALREVAN.CategorizationNodeService.Business
                 var count = await _nodeRepository.GetCountAsync(applicationId, query);
                 // Rounds up so a partial last page still runs, e.g. 101 nodes at 50 per page gives
                 // 3 pages; zero nodes gives 0 pages and the loop never runs.
-                var totalPages = (int)Math.Ceiling(count / (double)DefaultPage);
+                var totalPages = (int)Math.Ceiling(count / (double)query.PageSize);
                 _logger.LogInformation($"-- Found {totalPages} pages.");
 
                 _logger.LogInformation($"-- Categorizing nodes page {currentPage}");
