@@ -42,12 +42,16 @@ public class FileMngCategorizerTests
     [Fact]
     public async Task UploadInterceptor_AttachesOnlyLabelsWhoseKeywordsAllOccur()
     {
-        using var platform = new Platform(Label("Invoice", "invoice", "amount due"), Label("Contract", "contract", "signature"));
+        var contract = Label("Contract", "contract", "signature");
+        using var platform = new Platform(Label("Invoice", "invoice", "amount due"), contract);
         var file = new FileEntity { Id = Guid.NewGuid(), ApplicationId = AppId, Name = "up.txt", FileContent = "Invoice: <b>amount due</b>", Description = "no contract yet" };
+        var blank = new FileEntity { Id = Guid.NewGuid(), ApplicationId = AppId, Name = "scan.pdf", LabelsObjs = new() { Attached(contract) } };
 
         var interceptor = Assert.Single(platform.Get<IEnumerable<IFileUploadInterceptor>>());
         await interceptor.Intercept(null, file, Stream.Null, "up.txt", new RequestUser());
+        await interceptor.Intercept(null, blank, Stream.Null, "scan.pdf", new RequestUser());
 
         Assert.Equal(new[] { "Invoice" }, Values(file.LabelsObjs));
+        Assert.Equal(new[] { "Contract" }, Values(blank.LabelsObjs));
     }
 }

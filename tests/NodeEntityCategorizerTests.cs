@@ -54,9 +54,12 @@ public class NodeEntityCategorizerTests
     {
         using var platform = WithNodes(0);
         var node = new NodeEntity { Id = Guid.NewGuid(), ApplicationId = AppId, Name = "new", Description = "Urgent call" };
+        var empty = new NodeEntity { Id = Guid.NewGuid(), ApplicationId = AppId, Name = "empty", LabelsObjs = new() { Attached(Label("Kept")) } };
 
         await platform.Get<INodeEntityCategorizer>().CategorizeNode(node);
+        await platform.Get<INodeEntityCategorizer>().CategorizeNode(empty);
 
         Assert.Equal(new[] { "Urgent" }, Values(node.LabelsObjs));
+        Assert.Equal(new[] { "Kept" }, Values(empty.LabelsObjs));
     }
 }

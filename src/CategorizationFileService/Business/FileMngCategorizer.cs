@@ -146,9 +146,8 @@ namespace GALREVAN.CategorizationFileService.Business
                 return;
             }
             var fileModif = CategorizeFilePages(fileEntity.ApplicationId, new List<FileEntity>() { fileEntity }, labels);
-            // When the file has no content or no label matches, LabelsObjs is set to null, wiping
-            // any labels it already had.
-            fileEntity.LabelsObjs = fileModif?.FirstOrDefault()?.LabelsObjs;
+            // When the file has no content or no label matches, LabelsObjs keeps what it had.
+            fileEntity.LabelsObjs = fileModif?.FirstOrDefault()?.LabelsObjs ?? fileEntity.LabelsObjs;
         }
 
         /// <summary>

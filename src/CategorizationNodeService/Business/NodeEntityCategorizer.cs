@@ -192,9 +192,8 @@ namespace GALREVAN.CategorizationNodeService.Business
             }
 
             var result = CategorizeNodePages(nodeEntity.ApplicationId, new[] { nodeEntity }, labels);
-            // If no label matched, LabelsObjs becomes null, which also drops any labels the entity
-            // already had.
-            nodeEntity.LabelsObjs = result.FirstOrDefault()?.LabelsObjs;
+            // If no label matched, LabelsObjs keeps the labels the entity already had.
+            nodeEntity.LabelsObjs = result.FirstOrDefault()?.LabelsObjs ?? nodeEntity.LabelsObjs;
         }
 
         /// <summary>
