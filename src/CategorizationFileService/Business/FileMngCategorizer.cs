@@ -53,8 +53,8 @@ namespace GALREVAN.CategorizationFileService.Business
 
                 var queryModel = new FileQueryModel() { PageSize = pageSize, CurrentPage = currentPage };
                 var files = await _fileRepository.GetAllAsync(applicationId, queryModel);
-                var nodeCount = files.TotalPages;
-                _logger.LogInformation($"-- Found {nodeCount} pages.");
+                var pageCount = files.TotalPages;
+                _logger.LogInformation($"-- Found {pageCount} pages.");
 
                 _logger.LogInformation($"-- Categorizing files page {currentPage}");
                 var updatedFiles = CategorizeFilePages(applicationId, files.Content.ToList(), labels);
@@ -68,7 +68,7 @@ namespace GALREVAN.CategorizationFileService.Business
                 _logger.LogInformation($"-- Finish categorizing files page {currentPage}");
                 // TotalPages is read once, so files added or removed during the run can shift page
                 // contents and skip or repeat files.
-                for (currentPage = 2; currentPage <= nodeCount; currentPage++)
+                for (currentPage = 2; currentPage <= pageCount; currentPage++)
                 {
                     try
                     {
@@ -116,10 +116,10 @@ namespace GALREVAN.CategorizationFileService.Business
                 var fileEntity = await _fileRepository.FindAsync(applicationId, fileId);
                 _logger.LogInformation($"-- Categorizing file {fileEntity.Name}");
 
-                var fileModif = CategorizeFilePages(applicationId, new List<FileEntity>() { fileEntity }, labels);
-                if (fileModif.Any())
+                var updatedFiles = CategorizeFilePages(applicationId, new List<FileEntity>() { fileEntity }, labels);
+                if (updatedFiles.Any())
                 {
-                    await _fileRepository.PatchUpdateAsync(applicationId, fileModif, Constants.UserConstants.AdministratorId);
+                    await _fileRepository.PatchUpdateAsync(applicationId, updatedFiles, Constants.UserConstants.AdministratorId);
                     _logger.LogInformation($"---- Categorized file: {fileEntity.Name}.");
                 }
                 _logger.LogInformation($"-- Finish categorizing file {fileEntity.Name}.");
@@ -145,9 +145,9 @@ namespace GALREVAN.CategorizationFileService.Business
 
                 return;
             }
-            var fileModif = CategorizeFilePages(fileEntity.ApplicationId, new List<FileEntity>() { fileEntity }, labels);
+            var updatedFiles = CategorizeFilePages(fileEntity.ApplicationId, new List<FileEntity>() { fileEntity }, labels);
             // When the file has no content or no label matches, LabelsObjs keeps what it had.
-            fileEntity.LabelsObjs = fileModif?.FirstOrDefault()?.LabelsObjs ?? fileEntity.LabelsObjs;
+            fileEntity.LabelsObjs = updatedFiles?.FirstOrDefault()?.LabelsObjs ?? fileEntity.LabelsObjs;
         }
 
         /// <summary>

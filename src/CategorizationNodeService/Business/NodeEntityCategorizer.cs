@@ -80,10 +80,10 @@ namespace GALREVAN.CategorizationNodeService.Business
 
                         _logger.LogInformation($"-- Getting nodes page {currentPage}/{totalPages}");
 
-                        var pages = await _nodeRepository.ListAllAsync(applicationId, query);
+                        var pageNodes = await _nodeRepository.ListAllAsync(applicationId, query);
                         _logger.LogInformation($"-- Categorizing nodes page {currentPage}/{totalPages}");
 
-                        var nodes = CategorizeNodePages(applicationId, pages, labels);
+                        var nodes = CategorizeNodePages(applicationId, pageNodes, labels);
 
                         // A page with nothing to label skips its "Finish" log and moves straight
                         // to the next page.
