@@ -20,8 +20,8 @@ public class CategorizationFileInterceptor: IFileUploadInterceptor
 {
     private readonly IConfiguration _configuration;
     private readonly IFileMngCategorizer _fileMngCategorizer;
-    private readonly Microsoft.Extensions.Logging.ILogger<CategorizationFileInterceptor> _logger;
-    public CategorizationFileInterceptor(IConfiguration configuration, IFileMngCategorizer fileMngCategorizer, Microsoft.Extensions.Logging.ILogger<CategorizationFileInterceptor> logger)
+    private readonly ILogger<CategorizationFileInterceptor> _logger;
+    public CategorizationFileInterceptor(IConfiguration configuration, IFileMngCategorizer fileMngCategorizer, ILogger<CategorizationFileInterceptor> logger)
     {
         _configuration = configuration;
         _fileMngCategorizer = fileMngCategorizer;

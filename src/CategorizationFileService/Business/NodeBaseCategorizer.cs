@@ -35,9 +35,7 @@ namespace GALREVAN.CategorizationFileService.Business
 
             // Labels with null or empty keywords are dropped; otherwise StringContainsAll would be
             // true for any non-blank text and attach them everywhere.
-            var labels = (await _sysParamService.GetAllAsync(applicationId, queryModel)).Content.Where(x => x.Keywords != null && x.Keywords.Any());
-
-            return labels;
+            return (await _sysParamService.GetAllAsync(applicationId, queryModel)).Content.Where(x => x.Keywords != null && x.Keywords.Any());
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace GALREVAN.CategorizationNodeService.Business
     public class NodeEntityCategorizer : NodeBaseCategorizer, INodeEntityCategorizer
     {
         private readonly INodeRepository _nodeRepository;
-        private readonly Microsoft.Extensions.Logging.ILogger<NodeEntityCategorizer> _logger;
+        private readonly ILogger<NodeEntityCategorizer> _logger;
         public int DefaultPage = 50;
         public NodeEntityCategorizer(INodeRepository nodeRepository, ISysParamService sysParamService, ILogger<NodeEntityCategorizer> logger) : base(sysParamService)
         {
